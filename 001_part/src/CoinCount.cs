@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a UILabel on the same GameObject in sync with the coin balance.
+/// </summary>
+public class CoinCount : MonoBehaviour 
+{
+
+	// Use this for initialization
+	void Start () 
+	{
+		UpdateCoints();
+	}
+	
+	/// <summary>
+	/// Subscribing in OnEnable and unsubscribing in OnDisable stops the event from reaching a
+	/// hidden or destroyed label.
+	/// </summary>
+	void OnEnable()
+	{
+		MGPaymentSystem.OnCoinChange += UpdateCoints;
+	}
+	
+	void OnDisable()
+	{
+		MGPaymentSystem.OnCoinChange -= UpdateCoints;
+	}
+
+	public void UpdateCoints()
+	{
+		gameObject.GetComponent<UILabel>().text = MGPaymentSystem.getInstance().getCoins().ToString();
+	}
+}

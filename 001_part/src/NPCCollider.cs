@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class NPCCollider : MonoBehaviour
+{
+	
+	
+	void OnTiggerEnter(Collider col)
+	{
+		
+		Debug.Log(col.gameObject.name);
+	}
+	
+	/// <summary>
+	/// Logs the name of whatever the NPC collides with.
+	/// </summary>
+	void OnCollisionEnter(Collision col)
+	{
+		
+		Debug.Log(col.gameObject.name);
+		
+	}
+}
