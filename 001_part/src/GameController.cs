@@ -10,7 +10,7 @@ public class GameController : MonoBehaviour {
 	public static event ResetLevel OnResetLevel;
 
 
-	public enum status {START, RUNNING, ONPOSITION, WON, LOST, PAUSE, LOST_TIME_ELAPSED,LOST_COLLISION};
+	public enum status {START, RUNNING, ONPOSITION, WON, LOST, PAUSE, LOST_TIME_ELAPSED,LOST_COLLISION, WELCOME};
 	
 	public bool engineStopped = true;
 	public bool gameStarted = false;
@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour {
 	public void resumeFromCollision()
 	{
 		collisionCounter ++;
-		currentVehicle.collisionAllowed--;
+		currentVehicle.collisionAllowed++;
 		changeStatus(status.RUNNING);
 	}
 	
@@ -281,6 +281,7 @@ public class GameController : MonoBehaviour {
 		}
 		StopCoroutine("OnPositionTimer");
 		AIManager.getInstance().Restart();
+		Levels.getInstance().restart();
 		LightsManager.getInstance().Restart();
 		collisionCounter = 0;
 		time = 0;
@@ -345,7 +346,7 @@ public class GameController : MonoBehaviour {
 	{
 		SingleLevel sl = ScreenController.getInstance().currentLevel;
 		if(sl != null) {
-			FacebookManager.Publish(sl.score.ToString(), sl.levelNumber.ToString());
+			FacebookManager.Publish(sl.score.ToString(), sl.showNumber.ToString());
 		}
 	}
 	

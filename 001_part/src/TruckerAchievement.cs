@@ -15,7 +15,7 @@ public class TruckerAchievement : ScriptableObject {
 	public int points;
 	
 	public enum TYPE {
-		SCORE,
+		HIGHSCORE,
 		DISTANCE,
 		STARS,
 		OBSTACLE,

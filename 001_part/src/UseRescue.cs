@@ -19,8 +19,10 @@ public class UseRescue : MonoBehaviour {
 			rescueCounter.Refresh();
 			switch (rescueType) {
 			case type.COLLISION:
+				GameController.getInstance().resumeFromCollision();
 				break;
 			case type.TIME:
+				GameController.getInstance().resumeFromTime();
 				break;
 			}
 

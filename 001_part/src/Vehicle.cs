@@ -1,7 +1,6 @@
 using UnityEngine; 
 using System.Collections; 
 using System.Collections.Generic;
-using Levels;
 using Trucks;
 public class Vehicle : MonoBehaviour
 {
@@ -30,6 +29,7 @@ public class Vehicle : MonoBehaviour
 	void Awake(){	
 	    Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Player"), LayerMask.NameToLayer("StreetCollider"));
 		GameController.OnResetLevel+=new GameController.ResetLevel(OnRestart);
+		StartCoroutine(checkDistance());
 		
 		if(engine == null){
 			engine = this.gameObject;

@@ -17,15 +17,17 @@ public class WatchAd : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resumes play and hides the lost panel whatever the loss status is. The status switch does
-	/// not change the outcome.
+	/// Resumes play after the loss: 10 s more after running out of time, another allowance after a
+	/// collision; then hides the lost panel.
 	/// </summary>
 	private void ContinueGame ()
 	{
 		switch (GameController.getInstance().getStatus()) {
 		case GameController.status.LOST_COLLISION:
+			GameController.getInstance().resumeFromCollision();
 			break;
 		case GameController.status.LOST_TIME_ELAPSED:
+			GameController.getInstance().resumeFromTime();
 			break;
 		}
 		GameController.getInstance().unpauseGame();

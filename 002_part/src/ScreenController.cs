@@ -66,6 +66,8 @@ public class ScreenController : MonoBehaviour {
 		}
 
 		FacebookManager.Init ();
+		TruckerAchievements.init ();
+		GCSystem.getInstance ().init ();
 
 		// The first AudioSource carries music and the second carries effects. The object survives
 		// scene loads, so this setup is skipped while it exists.

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// A named ad placement ("menu", "gamewon", "freevideo" ...).
+/// </summary>
+public class MGAdsPlacementObject : ScriptableObject
+{
+	public string placementName;
+}

@@ -1,0 +1,39 @@
+// Test helper: a fresh engine, the host's scenes, and the host's commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	protected readonly StringWriter output = new StringWriter ();
+
+	protected Play ()
+	{
+		Engine.Reset (typeof (GameController).Assembly, typeof (Scenes).Assembly);
+		ObjExporter.Folder = Path.GetTempPath ();
+		Console.SetOut (output);
+	}
+
+	public void Dispose () { Console.SetOut (console); }
+
+	/// <summary>The host's start: scenes registered, Menu loaded.</summary>
+	protected void StartHost () { Host.Start (); Engine.Frame (); }
+
+	/// <summary>Runs host commands, one a line; returns what they printed.</summary>
+	protected string Do (params string[] commands)
+	{
+		int from = output.GetStringBuilder ().Length;
+		foreach (var c in commands) Host.Run (c);
+		Assert.Empty (Engine.Errors);
+		return output.ToString ().Substring (from);
+	}
+
+	protected static T Get<T> (string path) where T : Component { return GameObject.Find (path).GetComponent<T> (); }
+	protected static bool Active (string path) { return GameObject.Find (path) != null; }
+	protected static string Text (string path) { return Get<UILabel> (path).text; }
+	protected static int Coins { get { return MGPaymentSystem.getInstance ().getCoins (); } }
+}
