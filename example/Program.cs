@@ -24,9 +24,13 @@ public static class Host
 	{
 		Scenes.Register ();
 		Engine.LoadScene ("Menu");
+		Engine.Frame ();
 	}
 
-	/// <summary>Runs one command; an unknown command or object is reported in one line.</summary>
+	/// <summary>
+	/// Runs one command, then one frame passes (as between two touches), except after the commands
+	/// that only look. An unknown command or object is reported in one line.
+	/// </summary>
 	public static void Run (string line)
 	{
 		int hash = line.IndexOf ('#');
@@ -36,7 +40,7 @@ public static class Host
 		{
 			switch (w [0])
 			{
-			case "load": Application.LoadLevel (w [1]); Engine.Frame (); break;
+			case "load": Application.LoadLevel (w [1]); break;
 			case "click": Find (w [1]).SendMessage ("OnClick"); break;
 			case "press":
 				UICamera.Press (Find (w [1]), w.Length > 3 ? new Vector2 (F (w [2]), F (w [3])) : new Vector2 (0, 0)); break;
@@ -45,19 +49,20 @@ public static class Host
 			case "call":
 				if (w.Length > 3) Find (w [1]).SendMessage (w [2], Arg (w [3])); else Find (w [1]).SendMessage (w [2]);
 				break;
-			case "key": Engine.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true)); Engine.Frame (); break;
-			case "wait": Engine.Run (F (w [1])); break;
+			case "key": Engine.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), w [1], true)); break;
+			case "wait": Engine.Run (F (w [1])); return;
 			case "enter": Engine.Trigger (Find (w [1]), Find (w [2]), true); break;
 			case "leave": Engine.Trigger (Find (w [1]), Find (w [2]), false); break;
 			case "hit": Engine.Collide (Find (w [1]), Find (w [2])); break;
 			case "app": Engine.Broadcast ("OnApplicationPause", w [1] == "pause"); break;
-			case "show": Show (Find (w [1])); break;
-			case "screen": Screen (); break;
+			case "show": Show (Find (w [1])); return;
+			case "screen": Screen (); return;
 			case "prefs":
 				foreach (var kv in PlayerPrefs.All.OrderBy (k => k.Key, StringComparer.Ordinal)) Console.WriteLine (kv.Key + " = " + Format (kv.Value));
-				break;
-			default: Console.WriteLine ("unknown command: " + w [0]); break;
+				return;
+			default: Console.WriteLine ("unknown command: " + w [0]); return;
 			}
+			Engine.Frame ();
 		}
 		catch (MissingObject e) { Console.WriteLine ("no such object: " + e.Message); }
 		catch (IndexOutOfRangeException) { Console.WriteLine ("missing argument: " + line.Trim ()); }

@@ -17,7 +17,7 @@ public static class Scenes
 	static GameObject O (string name, GameObject parent = null, bool active = true)
 	{
 		var g = new GameObject (name);
-		if (parent != null) g.transform.parent = parent.transform;
+		if (parent != null) { g.transform.parent = parent.transform; g.transform.localPosition = Vector3.zero; g.transform.localRotation = Quaternion.identity; }
 		if (!active) g.SetActive (false);
 		return g;
 	}
@@ -261,6 +261,7 @@ public static class Scenes
 		var gc = Add<GameController> ("GameController");
 		var tutorial = Add<Tutorial> ("Tutorial");
 		tutorial.panels = new [] { "Normal", "Weather", "Exam" }.Select (n => O (n, tutorial.gameObject, false)).ToArray ();
+		foreach (var panel in tutorial.panels) Toggle ("Close", panel, panel, false);
 		gc.tutorial = tutorial;
 		gc.cameraFollow = Add<CameraFollow> ("MainCamera");
 		Add<Camera> (gc.cameraFollow.gameObject);
@@ -328,7 +329,7 @@ public static class Scenes
 		route.startPoint = O ("Start", route.gameObject).transform;
 		route.busStops = Enumerable.Range (1, 2).Select (i => {
 			var stop = Add<BusStop> ("Stop_" + i, route.gameObject, false);
-			stop.transform.localPosition = new Vector3 (0, 0, 50 * i);
+			stop.transform.localPosition = new Vector3 (0, 0, 45 * i - 30);
 			stop.passengers = O ("Passengers", stop.gameObject, false);
 			stop.mark = Add<BusStopMark> ("Mark", stop.gameObject);
 			stop.mark.busStop = stop;

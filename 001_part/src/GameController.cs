@@ -260,7 +260,7 @@ public class GameController : MonoBehaviour {
 	public void resumeFromCollision()
 	{
 		collisionCounter ++;
-		currentVehicle.collisionAllowed++;
+		currentVehicle.collisionAllowed--;
 		changeStatus(status.RUNNING);
 	}
 	
