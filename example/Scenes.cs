@@ -304,7 +304,9 @@ public static class Scenes
 			Add<Renderer> (cp.gameObject);
 			Add<Collider> (cp.gameObject).isTrigger = true;
 		}
-		Add<Collider> (Add<LevelFinish> ("Parking").gameObject).isTrigger = true;
+		var parking = Add<LevelFinish> ("Parking");
+		parking.parkingDifficulty = 4;
+		Add<Collider> (parking.gameObject).isTrigger = true;
 		Add<Honk> ("Honk").honk = ScreenController.getInstance ().honkSound;
 
 		var roads = O ("Roads");

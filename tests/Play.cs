@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -32,6 +33,25 @@ public abstract class Play : IDisposable
 		return output.ToString ().Substring (from);
 	}
 
+	protected const string Truck = "Truck/Vehicle_1(Clone)", Engine1 = Truck + "/engine";
+
+	/// <summary>From the menu to the Game scene: the first vehicle, a mode card, a level of its list.</summary>
+	protected void ToGame (string mode = "Day", int level = 1)
+	{
+		StartHost ();
+		Do ("click CarSelection/Play", "call ModeSelection/ModeScroll/" + mode + " PlayClicked",
+			"click LevelSelection/" + (mode == "Exam" ? "ExamList/" : "LevelList/Grid/") + level, "wait 0.1");
+		Assert.Equal ("Game", Application.loadedLevelName);
+	}
+
+	/// <summary>The bus stands in position at a stop of a route (both Objective triggers entered).</summary>
+	protected void EnterStop (int route, int stop)
+	{
+		string mark = "Levels/Route_" + route + "/Stop_" + stop + "/Mark/";
+		Do ("enter " + Engine1 + " " + mark + "Objective1", "enter " + Engine1 + " " + mark + "Objective2");
+	}
+
+	protected static T Load<T> (string path) where T : Object { return Resources.Load<T> (path); }
 	protected static T Get<T> (string path) where T : Component { return GameObject.Find (path).GetComponent<T> (); }
 	protected static bool Active (string path) { return GameObject.Find (path) != null; }
 	protected static string Text (string path) { return Get<UILabel> (path).text; }

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public int playCount { get; private set; }
 		public void Play () { isPlaying = true; playCount++; }
 		public void Stop () { isPlaying = false; }
-		public void PlayOneShot (AudioClip c) { playCount++; lastOneShot = c; }
+		public void PlayOneShot (AudioClip c) { isPlaying = true; playCount++; lastOneShot = c; }
 		public AudioClip lastOneShot { get; private set; }
 	}
 
