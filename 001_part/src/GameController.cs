@@ -281,13 +281,13 @@ public class GameController : MonoBehaviour {
 		}
 		StopCoroutine("OnPositionTimer");
 		AIManager.getInstance().Restart();
-		Levels.getInstance().restart();
 		LightsManager.getInstance().Restart();
 		collisionCounter = 0;
 		time = 0;
 		checkpointsActive = 0;
 		currentVehicle.restart();
 		currentVehicle.setPosition(currentLevel.GetVehiclePosition().position);
+		Levels.getInstance().restart();
 		GameUIController.getInstance().Init();
 		changeStatus(GameController.status.START);	
 	}
