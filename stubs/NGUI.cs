@@ -2,7 +2,6 @@
 // enable and disable ends, the grid's column layout, centring, springs, and UICamera's touches,
 // which the host feeds from its press, drag and release commands.
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace AnimationOrTween
@@ -117,15 +116,12 @@ public class UICamera : MonoBehaviour
 	static Camera fallback;
 	public static Camera currentCamera { get { return fallback ??= new Camera (); } set { fallback = value; } }
 	public static Ray currentRay;
-	public static GameObject hoveredObject;
 
 	/// <summary>True when a touch is down: the host's pointer is on the widget it pressed.</summary>
 	public static bool Raycast (Vector3 pos)
 	{
 		currentRay = currentCamera.ScreenPointToRay (pos);
-		var t = mTouches.Values.FirstOrDefault ();
-		hoveredObject = t?.current;
-		return t != null;
+		return mTouches.Count > 0;
 	}
 
 	// The host's pointer: press, drag and release.

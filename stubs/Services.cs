@@ -12,7 +12,6 @@ using UnityEngine;
 public class GooglePurchase
 {
 	public string productId;
-	public string orderId;
 	public override string ToString () { return "GooglePurchase " + productId; }
 }
 
@@ -20,10 +19,7 @@ public static class GoogleIAB
 {
 	public static event Action<GooglePurchase> purchaseSucceeded;
 	public static event Action<string> purchaseFailed;
-	public static event Action<GooglePurchase> consumeSucceeded;
-	public static event Action<string> consumeFailed;
 	static bool paying;
-	static int orders;
 
 	/// <summary>For a test's own call only: whether the store takes the payment.</summary>
 	public static void SetPaying (bool value) { paying = value; }
@@ -31,15 +27,13 @@ public static class GoogleIAB
 	public static void purchaseProduct (string sku)
 	{
 		Debug.Log ("GoogleIAB: purchase " + sku);
-		if (paying) purchaseSucceeded?.Invoke (new GooglePurchase { productId = sku, orderId = "order-" + ++orders });
+		if (paying) purchaseSucceeded?.Invoke (new GooglePurchase { productId = sku });
 		else purchaseFailed?.Invoke ("payment declined for " + sku);
 	}
 
 	public static void consumeProduct (string sku)
 	{
 		Debug.Log ("GoogleIAB: consume " + sku);
-		if (paying) consumeSucceeded?.Invoke (new GooglePurchase { productId = sku });
-		else consumeFailed?.Invoke ("nothing to consume: " + sku);
 	}
 }
 
@@ -83,17 +77,6 @@ public static class TapjoyPlugin
 	/// <summary>For a test's own call only: the points waiting on the Tapjoy account.</summary>
 	public static void SetBalance (int points) { balance = points; }
 	public static int Balance { get { return balance; } }
-
-	/// <summary>Drops every subscriber, as a fresh process would have none.</summary>
-	public static void Reset ()
-	{
-		connectCallSucceeded = connectCallFailed = getTapPointsFailed = spendTapPointsFailed = awardTapPointsSucceeded =
-			awardTapPointsFailed = getFullScreenAdSucceeded = getFullScreenAdFailed = getDisplayAdSucceeded =
-			getDisplayAdFailed = videoAdStarted = videoAdFailed = videoAdCompleted = showOffersFailed = null;
-		getTapPointsSucceeded = spendTapPointsSucceeded = tapPointsEarned = null;
-		viewOpened = viewClosed = null;
-		balance = 0;
-	}
 
 	public static void RequestTapjoyConnect (string key, string secret, Dictionary<string, object> flags)
 	{

@@ -97,7 +97,7 @@ public class DriveTests : Play
 		Assert.Equal (GameController.status.RUNNING, Status);
 
 		EnterStop (1, 2);
-		Do ("wait 3.5");
+		Assert.Contains ("GoogleAnalytics: event GameWon", Do ("wait 3.5"));
 		Assert.Equal (GameController.status.WON, Status);
 		Assert.True (Active ("GameUIController/EndPanel/Won/Star3"));
 		Assert.Equal ("10", Text ("GameUIController/EndPanel/Passengers"));
@@ -258,7 +258,7 @@ public class DriveTests : Play
 	public void PauseAndResume ()
 	{
 		ToGame ();
-		Do ("key Space", "click GameUIController/PauseButton");
+		Assert.Contains ("GoogleAnalytics: event GamePause", Do ("key Space", "click GameUIController/PauseButton"));
 		Assert.Equal (GameController.status.PAUSE, Status);
 		Assert.Equal (0f, Time.timeScale);
 		float t = Game.time;

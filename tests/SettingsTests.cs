@@ -144,7 +144,7 @@ public class SettingsTests : Play
 		Assert.Contains ("OpenURL", Do ("click ItunesRatePopup/Popup/Ok"));
 		Assert.True (PlayerPrefs.HasKey ("rate_answered"));
 
-		PlayerPrefs.DeleteKey ("rate_answered");
+		PlayerPrefs.DeleteAll ();
 		NGUITools.SetActive (GameObject.Find ("FormPopup").GetComponent<FormPopup> ().popup, true);
 		Do ("click FormPopup/Popup/Send");
 		Assert.False (Active ("FormPopup/Popup"));
@@ -171,9 +171,9 @@ public class SettingsTests : Play
 	{
 		StartHost ();
 		Assert.Contains ("PlayGamesPlatform: activated", output.ToString ());
-		string log = Do ("load Menu");
+		Do ("load Menu");
 		GCSystem.getInstance ().init ();
-		Assert.DoesNotContain ("PlayGamesPlatform", output.ToString ().Substring (output.ToString ().Length - log.Length));
+		Assert.Single (output.ToString ().Split ('\n'), l => l == "PlayGamesPlatform: activated");
 
 		PlayerPrefs.SetInt ("overall_score", 120);
 		GCSystem.getInstance ().AddScore (30);

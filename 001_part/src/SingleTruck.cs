@@ -8,7 +8,6 @@ public class SingleTruck : ScriptableObject
 {
 	public string vehicletName;
 	public int num;
-	public Trucks.TruckTypes truckType;
 	/// <summary>Null or an empty key: owned from the start.</summary>
 	public Inapp inapp;
 

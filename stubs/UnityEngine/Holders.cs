@@ -34,8 +34,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		public int playedState = -1;
-		public void Play (int state) { playedState = state; }
+		public void Play (int state) { }
 	}
 
 	public struct Ray
@@ -53,7 +52,6 @@ namespace UnityEngine
 	}
 
 	public class Collider : Component { public bool enabled = true; public bool isTrigger; }
-	public class BoxCollider : Collider { }
 
 	public class Collision
 	{
@@ -68,14 +66,12 @@ namespace UnityEngine
 	{
 		public bool isKinematic;
 		public Vector3 velocity, angularVelocity;
-		public float mass = 1;
-		public void AddForce (Vector3 force) { velocity += force * (Time.deltaTime / mass); }
+		public void AddForce (Vector3 force) { velocity += force * Time.deltaTime; }
 	}
 
 	public class CharacterJoint : Component { public Rigidbody connectedBody; public Vector3 connectedAnchor; }
 
 	public class Renderer : Component { public bool enabled = true; }
-	public class MeshRenderer : Renderer { }
 
 	public class Mesh : Object
 	{

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public override string ToString () { return name + " (" + GetType ().FullName + ")"; }
 
 		public static void Destroy (Object o) { Engine.Destroy (o); }
-		public static void DestroyImmediate (Object o) { Engine.Destroy (o); }
 		public static void DontDestroyOnLoad (Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -96,14 +95,11 @@ namespace UnityEngine
 			return Engine.Subtree (this).Where (g => includeInactive || g.activeInHierarchy)
 				.SelectMany (g => g.components).Where (c => !c.destroyed).OfType<T> ().ToArray ();
 		}
-		public T GetComponentInChildren<T> () { return GetComponentsInChildren<T> ().FirstOrDefault (); }
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Collider collider { get { return GetComponent<Collider> (); } }
-		public Animation animation { get { return GetComponent<Animation> (); } }
 
-		public bool CompareTag (string t) { return tag == t; }
 		public void SendMessage (string method) { Engine.SendMessage (this, method, false, null); }
 		public void SendMessage (string method, object value) { Engine.SendMessage (this, method, true, value); }
 		public void SendMessage (string method, object value, SendMessageOptions options) { Engine.SendMessage (this, method, true, value); }
@@ -111,7 +107,6 @@ namespace UnityEngine
 
 		/// <summary>A name, or a path "A/B/C", among the active objects.</summary>
 		public static GameObject Find (string name) { return Engine.Find (name); }
-		public static GameObject FindWithTag (string tag) { return Engine.Objects.FirstOrDefault (g => g.activeInHierarchy && g.tag == tag); }
 	}
 
 	public class Component : Object
@@ -126,14 +121,11 @@ namespace UnityEngine
 		public Component GetComponent (Type t) { return _gameObject.GetComponent (t); }
 		public T[] GetComponents<T> () { return _gameObject.GetComponents<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return _gameObject.GetComponentsInChildren<T> (includeInactive); }
-		public T GetComponentInChildren<T> () { return _gameObject.GetComponentInChildren<T> (); }
 		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
 		public Renderer renderer { get { return _gameObject.renderer; } }
 		public Collider collider { get { return _gameObject.collider; } }
-		public Animation animation { get { return _gameObject.animation; } }
 		public void SendMessage (string method) { _gameObject.SendMessage (method); }
 		public void SendMessage (string method, object value) { _gameObject.SendMessage (method, value); }
-		public bool CompareTag (string t) { return tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -151,7 +143,6 @@ namespace UnityEngine
 					Engine.Call (this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class Coroutine { internal bool done; }
@@ -159,17 +150,14 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine, null); }
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
-		public Coroutine StartCoroutine (string methodName, object value)
+		public Coroutine StartCoroutine (string methodName)
 		{
 			var m = Engine.FindMethods (GetType (), methodName).FirstOrDefault ();
 			if (m == null) { Debug.LogError ("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = (IEnumerator)m.Invoke (this, m.GetParameters ().Length == 0 ? null : new [] { value });
+			var e = (IEnumerator)m.Invoke (this, null);
 			return Engine.StartCoroutine (this, e, methodName);
 		}
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines (this, methodName); }
-		public void StopAllCoroutines () { Engine.StopCoroutines (this, null); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -199,7 +187,6 @@ namespace UnityEngine
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children [i]; }
-		public Transform Find (string n) { return children.FirstOrDefault (c => c.name == n); }
 		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 
 		public Quaternion rotation
@@ -219,7 +206,6 @@ namespace UnityEngine
 				localPosition = new Vector3 (d.x / s.x, d.y / s.y, d.z / s.z);
 			}
 		}
-		public Vector3 eulerAngles { set { rotation = Quaternion.Euler (value.x, value.y, value.z); } }
 		public Vector3 TransformPoint (Vector3 p) { return localToWorldMatrix.MultiplyPoint (p); }
 		public Matrix4x4 localToWorldMatrix { get { return Matrix4x4.TRS (position, rotation, lossyScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

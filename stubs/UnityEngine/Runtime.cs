@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static void Reset () { timeDouble = 0; timeScale = 1; deltaTime = 0; frameCount = 0; }
 	}
 
-	public enum KeyCode { None, Space, Escape, Return }
+	public enum KeyCode { None, Space, Escape }
 
 	public static class Input
 	{
@@ -34,14 +34,11 @@ namespace UnityEngine
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return values; } }
 		public static bool HasKey (string key) { return values.ContainsKey (key); }
 		public static void DeleteAll () { values.Clear (); }
-		public static void DeleteKey (string key) { values.Remove (key); }
 		public static void Save () { }
 		public static void SetInt (string key, int v) { values [key] = v; }
 		public static void SetFloat (string key, float v) { values [key] = v; }
-		public static void SetString (string key, string v) { values [key] = v; }
 		public static int GetInt (string key, int def = 0) { return values.TryGetValue (key, out var v) && v is int i ? i : def; }
 		public static float GetFloat (string key, float def = 0) { return values.TryGetValue (key, out var v) && v is float f ? f : def; }
-		public static string GetString (string key, string def = "") { return values.TryGetValue (key, out var v) && v is string s ? s : def; }
 	}
 
 	public static class Debug
@@ -52,7 +49,7 @@ namespace UnityEngine
 		public static void DrawRay (Vector3 start, Vector3 dir) { }
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
+	public enum RuntimePlatform { Android }
 
 	public static class Application
 	{
@@ -81,11 +78,9 @@ namespace UnityEngine
 		public string text { get { return task.IsCompletedSuccessfully ? task.Result : string.Empty; } }
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds (float s) { seconds = s; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds (float s) { seconds = s; } }
+	public sealed class WaitForEndOfFrame { }
 
 	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
 }
