@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static bool operator == (Object a, Object b) { return IsNull (a) || IsNull (b) ? IsNull (a) && IsNull (b) : ReferenceEquals (a, b); }
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public static implicit operator bool (Object o) { return !IsNull (o); }
-		public override bool Equals (object o) { return o is Object u ? this == u : o == null && destroyed; }
+		public override bool Equals (object o) { return ReferenceEquals (this, o) || (o == null && destroyed); }
 		public override int GetHashCode () { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (this); }
 		public override string ToString () { return name + " (" + GetType ().FullName + ")"; }
 
