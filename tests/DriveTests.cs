@@ -150,6 +150,7 @@ public class DriveTests : Play
 		Do ("wait 3.5");
 		EnterStop (1, 2);
 		Do ("wait 3.5");
+		Assert.Equal (GameController.status.WON, Status);
 		Assert.False (Active ("GameUIController/EndPanel/Won/Star2"));
 		Assert.Equal (2, Load<SingleLevel> ("Levels/Level_1").stars);
 	}
@@ -211,7 +212,7 @@ public class DriveTests : Play
 		Do ("wait 5");
 		Assert.Equal (GameController.status.RUNNING, Status);
 
-		Do ("hit " + Truck + " Obstacle", "click GameUIController/LostCollision/WatchAd");
+		Do ("hit " + Truck + " Obstacle", "wait 0.2", "click GameUIController/LostCollision/WatchAd");
 		Assert.Equal (GameController.status.RUNNING, Status);
 		Assert.False (Active ("GameUIController/LostCollision"));
 		Do ("wait 10", "click GameUIController/LostTime/WatchAd");
@@ -291,6 +292,7 @@ public class DriveTests : Play
 		Assert.False (Get<MGAIController> ("AIManager/AICar").stopped);
 		Assert.False (Active ("GameUIController/EndPanel"));
 		Assert.False (Get<Renderer> ("Checkpoints/Checkpoint_4").enabled);
+		Assert.True (Active ("Levels/Route_1/Stop_1"));
 		Do ("key Space", "hit " + Truck + " Obstacle");
 		Assert.Equal (GameController.status.LOST_COLLISION, Status);
 	}

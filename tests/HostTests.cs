@@ -37,7 +37,7 @@ public class HostTests : Play
 	public void UnknownCommandsAndObjectsAreReportedAndTheRunGoesOn ()
 	{
 		StartHost ();
-		string log = Do ("fly away", "click Nowhere", "call", "screen");
+		string log = Run ("fly away", "click Nowhere", "call", "screen");
 		Assert.Contains ("unknown command: fly\n", log);
 		Assert.Contains ("no such object: Nowhere\n", log);
 		Assert.Contains ("missing argument: call\n", log);

@@ -24,12 +24,19 @@ public abstract class Play : IDisposable
 	/// <summary>The host's start: scenes registered, Menu loaded.</summary>
 	protected void StartHost () { Host.Start (); Engine.Frame (); }
 
-	/// <summary>Runs host commands, one a line; returns what they printed.</summary>
+	/// <summary>Runs host commands, one a line; returns what they printed. Each object must be there.</summary>
 	protected string Do (params string[] commands)
+	{
+		string printed = Run (commands);
+		Assert.DoesNotContain ("no such object", printed);
+		Assert.Empty (Engine.Errors);
+		return printed;
+	}
+
+	protected string Run (params string[] commands)
 	{
 		int from = output.GetStringBuilder ().Length;
 		foreach (var c in commands) Host.Run (c);
-		Assert.Empty (Engine.Errors);
 		return output.ToString ().Substring (from);
 	}
 

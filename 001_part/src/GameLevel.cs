@@ -14,6 +14,25 @@ public class GameLevel : MonoBehaviour
 
 	private int current = 0;
 
+	void OnEnable()
+	{
+		GameController.OnResetLevel += OnResetLevel;
+	}
+
+	void OnDisable()
+	{
+		GameController.OnResetLevel -= OnResetLevel;
+	}
+
+	/// <summary>A restarted run begins again at the current route's first stop.</summary>
+	void OnResetLevel()
+	{
+		if (GameController.getInstance().currentLevel == this)
+		{
+			Init();
+		}
+	}
+
 	public void Init()
 	{
 		CleanUp();
