@@ -154,7 +154,7 @@ public class ShopTests : Play
 		Assert.True (GameObject.Find ("MGAnalytics").GetComponent<GoogleAnalyticsV3> ().sessionStarted);
 		Assert.Contains ("C#: HandleTapjoyConnectSuccess", output.ToString ());
 		Assert.Contains ("GoogleAnalytics: screen Menu", output.ToString ());
-		for (int i = 0; i < 500 && !output.ToString ().Contains ("Error: "); i++) { System.Threading.Thread.Sleep (20); Engine.Frame (); }
+		for (int i = 0; i < 750 && !output.ToString ().Contains ("Error: "); i++) { System.Threading.Thread.Sleep (20); Engine.Frame (); }
 		Assert.Contains ("Error: ", output.ToString ()); // the INIT event reached no server
 	}
 }

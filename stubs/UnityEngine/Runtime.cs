@@ -63,7 +63,7 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (10) };
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (5) };
 		readonly Task<string> task;
 		public WWW (string url)
 		{
