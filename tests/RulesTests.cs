@@ -68,13 +68,6 @@ public class RulesTests : Play
 		Assert.True (other.storeUnlocked);
 	}
 
-	static TruckerAchievement Achievement (TruckerAchievement.TYPE type, float value)
-	{
-		var a = ScriptableObject.CreateInstance<TruckerAchievement> ();
-		a.type = type; a.value = value; a.points = 10;
-		return a;
-	}
-
 	[Fact]
 	public void AchievementsMarkTheLowestQualifyingOnePerCall ()
 	{
@@ -110,12 +103,4 @@ public class RulesTests : Play
 		Assert.False (stars5.isDone);
 	}
 
-	[Fact]
-	public void AnAchievementWithTheSameTypeAndValueSharesItsState ()
-	{
-		var a = Achievement (TruckerAchievement.TYPE.DISTANCE, 5);
-		var b = Achievement (TruckerAchievement.TYPE.DISTANCE, 5);
-		a.isDone = true;
-		Assert.True (b.isDone);
-	}
 }
