@@ -102,5 +102,4 @@ public class RulesTests : Play
 		TruckerAchievements.resetAchievements ();
 		Assert.False (stars5.isDone);
 	}
-
 }
