@@ -242,18 +242,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls every method of that name on one component; an argument is dropped for a method without a parameter.</summary>
-		internal static bool Call (Component c, string method, params object[] args)
+		internal static void Call (Component c, string method, params object[] args)
 		{
-			bool any = false;
 			foreach (var m in FindMethods (c.GetType (), method))
 			{
 				var ps = m.GetParameters ();
 				if (ps.Length == 1 && (args.Length == 0 || (args [0] != null && !ps [0].ParameterType.IsInstanceOfType (args [0])))) continue;
-				any = true;
 				try { m.Invoke (c, ps.Length == 0 ? null : new [] { args [0] }); }
 				catch (TargetInvocationException e) { Fail (e.InnerException); }
 			}
-			return any;
 		}
 
 		internal static void Fail (Exception e)
@@ -293,7 +290,7 @@ namespace UnityEngine
 			if (r.handle.done) return;
 			if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { End (r); return; }
 			if (Time.frameCount < r.frame) return;
-			if (r.until >= 0 && Time.timeDoubleValue < r.until - 1e-9) return;
+			if (r.until >= 0 && Time.timeDouble < r.until - 1e-9) return;
 			if (r.www != null && !r.www.isDone) return;
 			if (r.other != null && !r.other.done) return;
 			Step (r);
@@ -313,7 +310,7 @@ namespace UnityEngine
 				object y = e.Current;
 				if (y is IEnumerator nested) { r.stack.Push (nested); continue; }
 				r.frame = Time.frameCount + 1;
-				if (y is WaitForSeconds w) r.until = Time.timeDoubleValue + w.seconds;
+				if (y is WaitForSeconds w) r.until = Time.timeDouble + w.seconds;
 				else if (y is WWW www) r.www = www;
 				else if (y is Coroutine c) r.other = c;
 				return;

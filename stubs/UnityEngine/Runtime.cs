@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float time { get { return (float)timeDouble; } }
 		public static int frameCount { get; private set; }
-		internal static double timeDoubleValue { get { return timeDouble; } }
 		internal static void Advance () { frameCount++; deltaTime = Engine.FrameStep * timeScale; timeDouble += deltaTime; }
 		internal static void Reset () { timeDouble = 0; timeScale = 1; deltaTime = 0; frameCount = 0; }
 	}
