@@ -234,7 +234,6 @@ public static class Scenes
 
 	static void RatePopups ()
 	{
-		var rate = RatePopup ();
 		var itunes = Add<ItunesRatePopup> ("ItunesRatePopup");
 		itunes.popup = Popup (itunes.gameObject);
 		Add<ItunesRateOk> ("Ok", itunes.popup).popup = itunes;
@@ -377,7 +376,7 @@ public static class Scenes
 		Add<RestartLevel> ("Restart", ui.endPanel);
 		ui.pausePanel = O ("Pause", u, false);
 		Add<ResumeGame> ("Resume", ui.pausePanel).pausePanel = ui.pausePanel;
-		Add<RestartLevel> ("Restart", ui.pausePanel);
+		Add<RestartLevel> (Toggle ("Restart", ui.pausePanel, ui.pausePanel, false));
 		ui.settingsPanel = O ("Settings", u, false);
 		ui.infoPanel = O ("Info", u, false);
 		ui.confirmPanel = O ("Confirm", u, false);

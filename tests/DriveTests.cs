@@ -124,6 +124,18 @@ public class DriveTests : Play
 	}
 
 	[Fact]
+	public void APauseAtAStopServesItOnce ()
+	{
+		ToGame ();
+		Do ("key Space");
+		EnterStop (1, 1);
+		Do ("wait 1", "click GameUIController/PauseButton", "click GameUIController/Pause/Resume", "wait 4");
+		Assert.Equal ("5", Text ("GameUIController/Passengers/Total"));
+		Assert.True (Active ("Levels/Route_1/Stop_2"));
+		Assert.Equal (GameController.status.RUNNING, Status);
+	}
+
+	[Fact]
 	public void StarsBlinkAndDropWithTheClock ()
 	{
 		ToGame ();
@@ -295,6 +307,10 @@ public class DriveTests : Play
 		Assert.True (Active ("Levels/Route_1/Stop_1"));
 		Do ("key Space", "hit " + Truck + " Obstacle");
 		Assert.Equal (GameController.status.LOST_COLLISION, Status);
+
+		Do ("click GameUIController/LostCollision/GiveUp", "click GameUIController/EndPanel/Restart", "key Space", "click GameUIController/PauseButton", "click GameUIController/Pause/Restart");
+		Assert.Equal (GameController.status.START, Status);
+		Assert.False (Active ("GameUIController/Pause"));
 	}
 
 	[Fact]

@@ -434,6 +434,7 @@ public class GameController : MonoBehaviour {
 			if (currentBusStop != null) {
 				currentBusStop.Spawn ();
 			}
+			StopCoroutine("OnPositionTimer");
 			StartCoroutine("OnPositionTimer");
 			break;
 		
