@@ -29,7 +29,8 @@ static async Task Answer (TcpClient client)
 		if (request.Length < 2) return;
 		string url = request [1].StartsWith ("/") ? "http://" + host + request [1] : request [1];
 		Console.WriteLine (request [0] + " " + url);
-		string status = request [0] == "GET" ? "200 OK" : "405 Method Not Allowed", body = request [0] == "GET" ? "ok" : "";
+		bool get = request [0] == "GET";
+		string status = get ? "200 OK" : "405 Method Not Allowed", body = get ? "ok" : "";
 		byte[] answer = Encoding.ASCII.GetBytes ("HTTP/1.1 " + status + "\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
 		await stream.WriteAsync (answer);
 	}
