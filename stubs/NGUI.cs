@@ -99,13 +99,20 @@ public class UIPlayTween : MonoBehaviour
 	/// <summary>A click on the button that carries it plays forward.</summary>
 	void OnClick () { Play (true); }
 
-	/// <summary>The tweens end at once: Play(true) may enable the target, Play(false) may disable it.</summary>
+	bool disableOnUpdate;
+
+	/// <summary>Play(true) may enable the target at once; the tweens end in this component's next Update, which may disable it.</summary>
 	public void Play (bool forward)
 	{
 		if (tweenTarget == null) return;
 		if (forward && ifDisabledOnPlay == AnimationOrTween.EnableCondition.EnableThenPlay) NGUITools.SetActive (tweenTarget, true);
-		if (!forward && disableWhenFinished == AnimationOrTween.DisableCondition.DisableAfterReverse) NGUITools.SetActive (tweenTarget, false);
-		if (forward && disableWhenFinished == AnimationOrTween.DisableCondition.DisableAfterForward) NGUITools.SetActive (tweenTarget, false);
+		disableOnUpdate = disableWhenFinished == (forward ? AnimationOrTween.DisableCondition.DisableAfterForward : AnimationOrTween.DisableCondition.DisableAfterReverse);
+	}
+
+	void Update ()
+	{
+		if (disableOnUpdate) NGUITools.SetActive (tweenTarget, false);
+		disableOnUpdate = false;
 	}
 }
 

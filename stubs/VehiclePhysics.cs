@@ -18,6 +18,7 @@ public class Drivetrain : MonoBehaviour
 	public float powerMultiplier = 1;
 	public bool engineRunning;
 	public void StartEngine () { engineRunning = true; }
+	public void StopEngine () { engineRunning = false; }
 }
 
 [System.Serializable]

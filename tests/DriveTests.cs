@@ -27,6 +27,8 @@ public class DriveTests : Play
 		Assert.Equal (50f, Get<Axles> (Engine1).frontAxle.maxSteeringAngle);
 		Assert.Equal (1, Get<Vehicle> (Truck).collisionAllowed);
 		Assert.False (Get<Rigidbody> (Engine1).isKinematic);
+		Do ("call " + Truck + " stopEngine");
+		Assert.False (Get<Drivetrain> (Engine1).engineRunning);
 	}
 
 	[Fact]
@@ -57,12 +59,22 @@ public class DriveTests : Play
 		Assert.Equal (0f, car.getSteerValue ());
 		Do ("call Controlls setSteerRight", "wait 1");
 		Assert.True (car.getSteerValue () > 0);
+		Do ("call Controlls setSteerLeft", "call Controlls unsetSteerRight", "wait 1"); // left still held
+		Assert.True (car.getSteerValue () < -0.3f);
 
 		Do ("press Controlls/GearShift", "wait 0.3");
 		Assert.False (car.forward);
 		Assert.Equal (-23f, GameObject.Find ("Controlls/GearShift/Handle").transform.localPosition.y, 1);
 		Do ("release Controlls/GearShift", "press Controlls/GearShift", "wait 0.3");
 		Assert.True (car.forward);
+		// Hidden and shown again in reverse: the lever starts forward, and the next press reverses.
+		var lever = GameObject.Find ("Controlls/GearShift");
+		Do ("release Controlls/GearShift", "press Controlls/GearShift", "wait 0.3");
+		NGUITools.SetActive (lever, false);
+		NGUITools.SetActive (lever, true);
+		Assert.True (car.forward);
+		Do ("release Controlls/GearShift", "press Controlls/GearShift", "wait 0.3");
+		Assert.False (car.forward);
 	}
 
 	[Fact]
@@ -73,7 +85,7 @@ public class DriveTests : Play
 		var car = Get<MobileCarController> (Engine1);
 		Assert.True (Active ("Controlls/Wheel/SteeringWheel"));
 		Do ("key Space", "press Controlls/Wheel/SteeringWheel 1 -10", "drag 10 -10", "drag 10 0");
-		Assert.True (car.getSteerValue () != 0);
+		Assert.True (car.getSteerValue () < 0); // up the wheel's right side: anticlockwise, a left turn
 		Do ("release Controlls/Wheel/SteeringWheel", "wait 5");
 		Assert.Equal (0f, car.getSteerValue ());
 	}
@@ -107,6 +119,8 @@ public class DriveTests : Play
 		Assert.True (Load<SingleLevel> ("Levels/Level_2").unlocked);
 		Assert.Equal (1, PlayerPrefs.GetInt ("rate_wins"));
 		Assert.Equal (0f, Time.timeScale);
+		Do ("call GameUIController HideEndPanel");
+		Assert.False (Active ("GameUIController/EndPanel"));
 	}
 
 	[Fact]
@@ -175,6 +189,8 @@ public class DriveTests : Play
 		Assert.Equal (GameController.status.LOST_TIME_ELAPSED, Status);
 		Assert.True (Active ("GameUIController/LostTime"));
 		Assert.Equal ("0", Text ("GameUIController/LostTime/RescueCount"));
+		Do ("call GameUIController HideLostPanel");
+		Assert.False (Active ("GameUIController/LostTime"));
 	}
 
 	[Fact]
@@ -360,6 +376,14 @@ public class DriveTests : Play
 
 		Do ("leave Parking " + Engine1 + "/Check1", "enter Parking " + Engine1 + "/Check1", "leave Parking " + Engine1 + "/Check2", "wait 4");
 		Assert.Equal (1, parked);
+
+		// After a restart the checkpoints count from zero again.
+		foreach (int i in new [] { 1, 3, 4 }) Do ("leave Parking " + Engine1 + "/Check" + i);
+		Do ("call GameController restartGame");
+		for (int i = 1; i <= 4; i++) Do ("enter Checkpoints/Checkpoint_" + i + " " + Truck + "/Front");
+		for (int i = 1; i <= 4; i++) Do ("enter Parking " + Engine1 + "/Check" + i);
+		Do ("wait 3.5");
+		Assert.Equal (2, parked);
 	}
 
 	[Fact]

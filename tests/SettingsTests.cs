@@ -167,12 +167,13 @@ public class SettingsTests : Play
 	}
 
 	[Fact]
-	public void GooglePlaySignInOnlyOnTheFirstLaunch ()
+	public void GooglePlaySignInOnEveryLaunch ()
 	{
+		PlayerPrefs.SetInt ("GooglePlayInit", 1); // not the first launch
 		StartHost ();
 		Assert.Contains ("PlayGamesPlatform: activated", output.ToString ());
+		Assert.Contains ("Social: sign-in refused", output.ToString ());
 		Do ("load Menu");
-		GCSystem.getInstance ().init ();
 		Assert.Single (output.ToString ().Split ('\n'), l => l == "PlayGamesPlatform: activated");
 
 		PlayerPrefs.SetInt ("overall_score", 120);

@@ -130,7 +130,7 @@ public class Controllers : MonoBehaviour {
 	{	
 		isSteeringLeft = false;
 		StopCoroutine("SteerLeft");
-		StartCoroutine("SteerIdle");
+		if(!isSteeringRight) StartCoroutine("SteerIdle");
 		// The ramp time is cleared so the next press starts the lerp from zero again.
 		steeringLeftTime = 0;
 	}
@@ -151,7 +151,7 @@ public class Controllers : MonoBehaviour {
 	{
 		isSteeringRight = false;
 		StopCoroutine("SteerRight");
-		StartCoroutine("SteerIdle");
+		if(!isSteeringLeft) StartCoroutine("SteerIdle");
 		steeringRightTime = 0;
 	}
 

@@ -180,6 +180,7 @@ public class GameUIController : MonoBehaviour
 		passengersToNum = count;
 		
 		animationTimer = 0;
+		StopCoroutine ("AnimatePassangers");
 		
 		if (passengersToNum > 0) 
 		{
@@ -275,7 +276,7 @@ public class GameUIController : MonoBehaviour
 	
 	public void HideEndPanel(){
 		
-		NGUITools.SetActive(endPanel,true);
+		NGUITools.SetActive(endPanel,false);
 	}
 	
 	public void ShowTimeLostPanel(){
@@ -289,7 +290,8 @@ public class GameUIController : MonoBehaviour
 	}
 	
 	public void HideLostPanel(){
-		NGUITools.SetActive(endPanel,false);
+		NGUITools.SetActive(lostTimePanel,false);
+		NGUITools.SetActive(lostCollisionPanel,false);
 	}
 	
 	public void ShowOnPosition()

@@ -23,12 +23,16 @@ public class GearShift : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// On every enable the handle is placed at the forward position (y = 23) and the vehicle is set
-	/// forward. This keeps the visual and the actual direction matched.
+	/// On every enable the lever is set forward, with no animation running, the handle is placed at
+	/// the forward position (y = 23) and the vehicle is set forward. This keeps the visual and the
+	/// actual direction matched.
 	/// </summary>
 	void OnEnable()
 	{
 		handle.transform.localPosition = new Vector3(handle.transform.localPosition.x, 23.0f,handle.transform.localPosition.z);
+		isForward = true;
+		isAnimating = false;
+		animationTime = 0;
 	
 		truckScript = GameController.getInstance().currentVehicle.engine.GetComponent<Drivetrain>();
 		ctrl = GameController.getInstance().currentVehicle.engine.GetComponent<MobileCarController>();

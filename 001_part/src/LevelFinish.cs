@@ -33,10 +33,11 @@ public class LevelFinish : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only the vehicle point count is reset here. The checkpoint count is not.
+	/// Both the vehicle point count and the checkpoint count start again.
 	/// </summary>
 	void LevelReset(){
 		vehiclePointsCounter = 0;
+		levelCheckpointsCounter = 0;
 		
 	}
 	
@@ -44,10 +45,11 @@ public class LevelFinish : MonoBehaviour
 	{
 		if(col.gameObject.tag == "Check"){
 			vehiclePointsCounter++;
-			// Fires on reaching the exact count. Leaving and re-entering starts another delayed
-			// check.
+			// Fires on reaching the exact count. Leaving and re-entering starts the delayed check
+			// again.
 			if(parkingDifficulty == vehiclePointsCounter){
-				StartCoroutine(ParkingDelay(3));
+				StopCoroutine("ParkingDelay");
+				StartCoroutine("ParkingDelay", 3f);
 			}
 		}
 	}

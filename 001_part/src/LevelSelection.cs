@@ -21,7 +21,7 @@ public class LevelSelection : MonoBehaviour
 	public void Show()
 	{
 				
-		UIPlayTween t1 = new UIPlayTween();
+		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
 		t1.tweenTarget = gameObject;
 		t1.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
 		t1.Play(true);

@@ -216,13 +216,10 @@ public class Levels : MonoBehaviour {
 			}
 		}
 
-		/// <summary>
-		/// The getter always returns false whatever was set.
-		/// </summary>
 		public bool Unlocked
 		{
 			get{
-				return false;
+				return unlocked;
 			}
 			set{
 				 unlocked = value;

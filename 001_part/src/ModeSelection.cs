@@ -35,7 +35,7 @@ public class ModeSelection : MonoBehaviour
 	{
 		// Plays the closing tween in reverse and disables this panel when it finishes, while the
 		// level list opens.
-		UIPlayTween t1 = new UIPlayTween();
+		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
 		t1.tweenTarget = gameObject;
 		t1.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
 		t1.Play(false);

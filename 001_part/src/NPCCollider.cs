@@ -4,7 +4,7 @@ public class NPCCollider : MonoBehaviour
 {
 	
 	
-	void OnTiggerEnter(Collider col)
+	void OnTriggerEnter(Collider col)
 	{
 		
 		Debug.Log(col.gameObject.name);

@@ -101,7 +101,7 @@ public class SteeringWheelKZ : MonoBehaviour
 				// changes sharply.
 				if(Vector2.Distance( r.origin, transform.position ) > 0.2)
 				{
-					if((transform.position - hit.point).x < 0)
+					if((transform.position - r.origin).x < 0)
 					{
 						wheelAngle-= angle - wheelTempAngle;
 					}

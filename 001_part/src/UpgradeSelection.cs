@@ -25,7 +25,7 @@ public class UpgradeSelection : MonoBehaviour
 			ui.Refresh();
 		}
 				
-		UIPlayTween t1 = new UIPlayTween();
+		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
 		t1.tweenTarget = gameObject;
 		
 		t1.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;

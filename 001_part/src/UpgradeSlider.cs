@@ -68,6 +68,7 @@ public class UpgradeSlider : MonoBehaviour
 		  desiredWidth = (int)(singleLength/levelSizes[avaiableLevel]);
 		}
 		    		
+		StopCoroutine("Animate");
 		StartCoroutine("Animate");
 		valueParam.text = param;
 	}

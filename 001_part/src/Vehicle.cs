@@ -49,6 +49,10 @@ public class Vehicle : MonoBehaviour
 		
 	}
 	
+	void OnDestroy(){
+		GameController.OnResetLevel-=new GameController.ResetLevel(OnRestart);
+	}
+	
 	void Update(){
 		if(GameController.getInstance().getStatus() == GameController.status.RUNNING || GameController.getInstance().getStatus() == GameController.status.WELCOME){
 			arrow.transform.LookAt(GameController.getInstance().currentLevel.GetPosition());
@@ -135,7 +139,7 @@ public class Vehicle : MonoBehaviour
 	
 	
 	public void stopEngine(){
-		this.engine.GetComponent<Drivetrain>().StartEngine();
+		this.engine.GetComponent<Drivetrain>().StopEngine();
 	}	
 	
 	void OnTiggerEnter(Collider col){

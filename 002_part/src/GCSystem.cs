@@ -17,19 +17,18 @@ public class GCSystem {
 	
 	public void init () {
 		Debug.Log ("init1");
-		// The flag is saved before activation and sign-in, so both are tried only on the first
-		// launch of an install.
+		// The flag marks the first launch of an install; activation and sign-in run on every launch.
 		if (!PlayerPrefs.HasKey("GooglePlayInit")) {
 			PlayerPrefs.SetInt ("GooglePlayInit", 1);
-			PlayGamesPlatform.Activate();
-			Debug.Log ("init2");
-			if (!Social.Active.localUser.authenticated) {
-				// authenticate user:
-				Social.localUser.Authenticate((bool success) => {
-					if (success) {
-						}
-				});
-			}
+		}
+		PlayGamesPlatform.Activate();
+		Debug.Log ("init2");
+		if (!Social.Active.localUser.authenticated) {
+			// authenticate user:
+			Social.localUser.Authenticate((bool success) => {
+				if (success) {
+					}
+			});
 		}
 	}
 

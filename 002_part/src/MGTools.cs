@@ -54,13 +54,14 @@ public class MGTools : MonoBehaviour {
 			return (number + LinearSum(number - 1));
 	}
 
+	// One generator for every shuffle, so calls in quick succession give different orders.
+	private static System.Random rng = new System.Random();
+	
 	/// <summary>
 	/// Shuffles in place with Fisher–Yates and returns the same list.
 	/// </summary>
 	public static List<T> Shuffle<T>(List<T> list)
 	{
-		System.Random rng = new System.Random();
-		
 		int n = list.Count;
 		while (n > 1) {
 			n--;

@@ -149,11 +149,11 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine, null); }
-		public Coroutine StartCoroutine (string methodName)
+		public Coroutine StartCoroutine (string methodName, object value = null)
 		{
 			var m = Engine.FindMethods (GetType (), methodName).FirstOrDefault ();
 			if (m == null) { Debug.LogError ("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var e = (IEnumerator)m.Invoke (this, null);
+			var e = (IEnumerator)m.Invoke (this, value == null ? null : new [] { value });
 			return Engine.StartCoroutine (this, e, methodName);
 		}
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines (this, methodName); }
