@@ -16,7 +16,7 @@ public class AerodynamicResistance : MonoBehaviour
 	
 	void Start()
 	{
-		body = rigidbody as Rigidbody;
+		body = rigidbody;
 		cardynamics = GetComponent<CarDynamics>();
 	}
 	

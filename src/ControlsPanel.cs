@@ -64,7 +64,7 @@ public class ControlsPanel : MonoBehaviour {
 		}
 		if (slidingEnabled) {
 		// The animated move keeps the current y, whereas the instant branch resets y to 0.
-		SpringPanel spring = SpringPanel.Begin(controlPanel, 
+		SpringPanel.Begin(controlPanel, 
 		                                                new Vector3(controllsPositions[controllerCounter], controlPanel.transform.localPosition.y, 0), 
 		                                                10.5f);
 		} else {

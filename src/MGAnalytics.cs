@@ -52,7 +52,7 @@ public class MGAnalytics : MonoBehaviour {
 		// Needs a GoogleAnalyticsV3 component on the same object. Awake starts the session and
 		// OnDisable stops it.
 		if (googleAnalytics == null) {
-			googleAnalytics = (GoogleAnalyticsV3)gameObject.GetComponent<GoogleAnalyticsV3> ();
+			googleAnalytics = gameObject.GetComponent<GoogleAnalyticsV3> ();
 		}
 		
 		googleAnalytics.StartSession ();

@@ -42,7 +42,7 @@ public class ScreenController : MonoBehaviour {
 		if (_instance == null) {
 			GameObject temp = GameObject.Find ("ScreenController");
 			if (temp != null) {
-				_instance = (ScreenController) temp.GetComponent <ScreenController> ();
+				_instance = temp.GetComponent <ScreenController> ();
 			}
 		}
 
@@ -73,8 +73,8 @@ public class ScreenController : MonoBehaviour {
 		// scene loads, so this setup is skipped while it exists.
 		if (GameObject.Find ("SoundManager") == null) {
 			GameObject temp = new GameObject ("SoundManager");
-			AudioSource musicObject = (AudioSource) temp.AddComponent <AudioSource> ();
-			AudioSource soundObject = (AudioSource) temp.AddComponent <AudioSource> ();
+			AudioSource musicObject = temp.AddComponent <AudioSource> ();
+			AudioSource soundObject = temp.AddComponent <AudioSource> ();
 			
 			GameObject.DontDestroyOnLoad (temp);
 			SoundManager.getInstance ().SetMusicSource (musicObject);

@@ -36,7 +36,6 @@ public class SteeringWheelKZ : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Vector3 p = new Vector3(30.0f, 206.0f, 0.0f);
 		truck = GameController.getInstance().currentVehicle.engine.GetComponent<MobileCarController>();
 	}
 	
@@ -59,9 +58,6 @@ public class SteeringWheelKZ : MonoBehaviour
 			
 			Vector3 spos = Vector3.zero;
 			
-			Ray ray = UICamera.currentCamera.ScreenPointToRay(Input.mousePosition);
-			
-			
 			// Uses the position of the touch currently over this wheel. If none matches, spos
 			// stays at zero.
 			foreach ( KeyValuePair<int, UICamera.MouseOrTouch> pair in UICamera.mTouches )
@@ -74,8 +70,6 @@ public class SteeringWheelKZ : MonoBehaviour
 			
 			
 			Debug.Log ( spos );
-			
-			RaycastHit hit = default(RaycastHit);
 			
 			if(UICamera.Raycast(spos))
 			{

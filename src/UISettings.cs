@@ -91,7 +91,7 @@ public class UISettings : MonoBehaviour {
 		if (controllerCounter+1 < controllsPositions.Length) {
 			controllerCounter++;
 			// Springs to the new x, keeping the current y, at strength 10.5.
-			SpringPanel spring = SpringPanel.Begin(controlPanel, 
+			SpringPanel.Begin(controlPanel, 
 			                                                new Vector3(controllsPositions[controllerCounter], controlPanel.transform.localPosition.y, 0), 
 			                                                10.5f);
 			updateController();
@@ -102,7 +102,7 @@ public class UISettings : MonoBehaviour {
 	{
 		if (controllerCounter-1 >= 0) {
 			controllerCounter--;
-			SpringPanel spring = SpringPanel.Begin(controlPanel, 
+			SpringPanel.Begin(controlPanel, 
 			                                                new Vector3(controllsPositions[controllerCounter], controlPanel.transform.localPosition.y, 0), 
 			                                                10.5f);
 			updateController();

@@ -82,12 +82,12 @@ public class UpgradeSlider : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 			// Each frame moves 5% of the way, so an animation lasts about twenty frames.
 			animTimer += 0.05f;
-			avaiableSlider.width = (int)Mathf.Lerp((float)startWidth, (float)desiredWidth, animTimer);
+			avaiableSlider.width = (int)Mathf.Lerp(startWidth, desiredWidth, animTimer);
 			if (type == SliderType.RANGE)
 			{
 			// RANGE maps the bar's fraction of sliderWidth onto rangeMin..rangeMax, e.g. half
 			// width on 120..360 shows 240.
-			value.text = Mathf.Round(Mathf.Lerp((float)rangeMin,(float)rangeMax, (float)avaiableSlider.width/(float)sliderWidth)).ToString();
+			value.text = Mathf.Round(Mathf.Lerp(rangeMin, rangeMax, (float)avaiableSlider.width/sliderWidth)).ToString();
 				 if (desiredWidth == avaiableSlider.width)
 				 {
 					startWidth = avaiableSlider.width;
@@ -95,7 +95,7 @@ public class UpgradeSlider : MonoBehaviour
 			}
 			else
 			{
-				value.text = Mathf.Round(Mathf.Lerp((float)rangeMin, (float)levelValue, (float)animTimer)).ToString();
+				value.text = Mathf.Round(Mathf.Lerp(rangeMin, levelValue, animTimer)).ToString();
 				if (desiredWidth == avaiableSlider.width)
 				{
 					startWidth = avaiableSlider.width;

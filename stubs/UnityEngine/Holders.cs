@@ -43,8 +43,6 @@ namespace UnityEngine
 		public Ray (Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 	}
 
-	public struct RaycastHit { public Vector3 point; }
-
 	public class Camera : Behaviour
 	{
 		/// <summary>A flat screen: the ray starts at the screen point and looks forward.</summary>
