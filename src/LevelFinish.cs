@@ -62,8 +62,7 @@ public class LevelFinish : MonoBehaviour
 	}
 	
 	IEnumerator ParkingDelay(float waitTime) {
-        // The wait is fixed at 3 s. The waitTime argument is not used.
-        yield return new WaitForSeconds(3);
+        yield return new WaitForSeconds(waitTime);
 		if(parkingDifficulty == vehiclePointsCounter){
 			LevelCheckpoint[] levelCheckpoints = FindObjectsOfType(typeof(LevelCheckpoint)) as LevelCheckpoint[];
 			// Compares against all LevelCheckpoint objects currently active in the scene.
