@@ -9,7 +9,7 @@ public class CoinCount : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		UpdateCoints();
+		UpdateCoins();
 	}
 	
 	/// <summary>
@@ -18,15 +18,15 @@ public class CoinCount : MonoBehaviour
 	/// </summary>
 	void OnEnable()
 	{
-		MGPaymentSystem.OnCoinChange += UpdateCoints;
+		MGPaymentSystem.OnCoinChange += UpdateCoins;
 	}
 	
 	void OnDisable()
 	{
-		MGPaymentSystem.OnCoinChange -= UpdateCoints;
+		MGPaymentSystem.OnCoinChange -= UpdateCoins;
 	}
 
-	public void UpdateCoints()
+	public void UpdateCoins()
 	{
 		gameObject.GetComponent<UILabel>().text = MGPaymentSystem.getInstance().getCoins().ToString();
 	}

@@ -261,7 +261,7 @@ public class Controllers : MonoBehaviour {
 
 	public static controllerTypes getActiveController()
 	{		
-		bool flag = false;
+		bool anyLayoutMarked = false;
 		// Each layout has its own 0/1 key; a missing key is created as 0. When several keys are 1,
 		// the last one checked wins, so WHEEL takes priority over TILE, RIGHT and LEFT.
 		if(!PlayerPrefs.HasKey("controller_left"))
@@ -271,7 +271,7 @@ public class Controllers : MonoBehaviour {
 		else
 		if(PlayerPrefs.GetInt("controller_left") == 1)
 		{
-			flag = true;
+			anyLayoutMarked = true;
 			activeController = controllerTypes.LEFT;
 		}
 		
@@ -282,7 +282,7 @@ public class Controllers : MonoBehaviour {
 		else
 		if(PlayerPrefs.GetInt("controller_right") == 1)
 		{
-			flag = true;
+			anyLayoutMarked = true;
 			activeController = controllerTypes.RIGHT;
 		}	
 		
@@ -293,7 +293,7 @@ public class Controllers : MonoBehaviour {
 		else
 		if(PlayerPrefs.GetInt("controller_tile") == 1)
 		{
-			flag = true;
+			anyLayoutMarked = true;
 			activeController = controllerTypes.TILE;
 		}	
 		
@@ -304,12 +304,12 @@ public class Controllers : MonoBehaviour {
 		else
 		if(PlayerPrefs.GetInt("controller_wheel") == 1)
 		{
-			flag = true;
+			anyLayoutMarked = true;
 			activeController = controllerTypes.WHEEL;
 		}
 
 		// With no layout marked, RIGHT becomes the default and is stored.
-		if(!flag)
+		if(!anyLayoutMarked)
 		{
 			PlayerPrefs.SetInt("controller_right", 1);
 			activeController = controllerTypes.RIGHT;

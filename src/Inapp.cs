@@ -21,7 +21,7 @@ public class Inapp : ScriptableObject {
 		if (inappType == Type.EXTERNAL)
 			GoogleIAB.purchaseProduct (inappKey);
 		else
-			MGPaymentSystem.getInstance().internalPurchese(this);
+			MGPaymentSystem.getInstance().internalPurchase(this);
 	}
 	
 	public void Consume()

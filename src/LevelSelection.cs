@@ -21,10 +21,10 @@ public class LevelSelection : MonoBehaviour
 	public void Show()
 	{
 				
-		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
-		t1.tweenTarget = gameObject;
-		t1.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
-		t1.Play(true);
+		UIPlayTween tween = gameObject.AddComponent<UIPlayTween>();
+		tween.tweenTarget = gameObject;
+		tween.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
+		tween.Play(true);
 		
 		SingleMode current = ScreenController.getInstance().currentMode;
 		header.text = current.name;

@@ -27,7 +27,7 @@ public class Levels : MonoBehaviour {
 		TRUCK_3
 	}
 	
-	private string levelResourcesPatch = "Levels/Level";
+	private string levelResourcesPath = "Levels/Level";
 	
 	
 	private GameObject currentLevelGO;
@@ -64,7 +64,7 @@ public class Levels : MonoBehaviour {
 	{
 		// Builds the prefab path "Levels/Level_" plus the level number, for example
 		// "Levels/Level_3". Returns null if no such prefab exists.
-		return Resources.Load( levelResourcesPatch + "_" + lvl.number, typeof( GameObject ) ) as GameObject;
+		return Resources.Load( levelResourcesPath + "_" + lvl.number, typeof( GameObject ) ) as GameObject;
 	}
 	
 	public static Levels getInstance()
@@ -230,7 +230,7 @@ public class Levels : MonoBehaviour {
 	/// <summary>
 	/// Obstacles register themselves in Awake, so the Levels object must exist before they wake.
 	/// </summary>
-	public void addObstalce(Obstacle ob)
+	public void addObstacle(Obstacle ob)
 	{
 		_obstacles.Add(ob);
 	}

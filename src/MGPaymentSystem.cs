@@ -57,7 +57,7 @@ public class MGPaymentSystem
 	/// <summary>
 	/// Price is coinPrice times the priceModification given to buyItem. Too few coins take nothing.
 	/// </summary>
-	public void internalPurchese(Inapp item)
+	public void internalPurchase(Inapp item)
 	{
 		int price = (int)(item.coinPrice * priceModification);
 		if (getCoins() < price)

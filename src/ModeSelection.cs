@@ -35,10 +35,10 @@ public class ModeSelection : MonoBehaviour
 	{
 		// Plays the closing tween in reverse and disables this panel when it finishes, while the
 		// level list opens.
-		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
-		t1.tweenTarget = gameObject;
-		t1.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
-		t1.Play(false);
+		UIPlayTween tween = gameObject.AddComponent<UIPlayTween>();
+		tween.tweenTarget = gameObject;
+		tween.disableWhenFinished = AnimationOrTween.DisableCondition.DisableAfterReverse;
+		tween.Play(false);
 		levelSelection.Show();
 	}
 }

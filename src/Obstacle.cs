@@ -7,16 +7,16 @@ public class Obstacle : MonoBehaviour
 {
 	public int points = 5;
 	
-	Vector3 tmpPosition;
-	Quaternion tmpRotation;
+	Vector3 startPosition;
+	Quaternion startRotation;
 
 	// Use this for initialization
 	void Awake()
 	{
-		tmpPosition = gameObject.transform.position;
-		tmpRotation = gameObject.transform.rotation;
+		startPosition = gameObject.transform.position;
+		startRotation = gameObject.transform.rotation;
 		
-		Levels.getInstance().addObstalce(this);
+		Levels.getInstance().addObstacle(this);
 	}
 	
 	// Update is called once per frame
@@ -30,8 +30,8 @@ public class Obstacle : MonoBehaviour
 		// Restores the "Obstacle" tag, which may have been changed during play. Velocity is zeroed
 		// only on non-kinematic bodies.
 		gameObject.tag = "Obstacle";
-		gameObject.transform.position = tmpPosition;
-		gameObject.transform.rotation = tmpRotation;
+		gameObject.transform.position = startPosition;
+		gameObject.transform.rotation = startRotation;
 		if(gameObject.rigidbody && !gameObject.rigidbody.isKinematic)
 		{
 			gameObject.rigidbody.velocity = Vector3.zero;

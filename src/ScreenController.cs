@@ -15,10 +15,10 @@ public class ScreenController : MonoBehaviour {
 	public AudioClip doorSound;
 	public AudioClip honkSound;
 
-	private float severTimeout = 2.0f;
+	private float serverTimeout = 2.0f;
 	private float serverLoadTimer;
-	private bool isSeverPending;
-	private bool isSeverConnected;
+	private bool isServerPending;
+	private bool isServerConnected;
 	private bool isFirstEnter = true;
 	private bool isFirstPause = true;
 	
@@ -40,9 +40,9 @@ public class ScreenController : MonoBehaviour {
 
 	public static ScreenController getInstance () {
 		if (_instance == null) {
-			GameObject temp = GameObject.Find ("ScreenController");
-			if (temp != null) {
-				_instance = temp.GetComponent <ScreenController> ();
+			GameObject controllerObject = GameObject.Find ("ScreenController");
+			if (controllerObject != null) {
+				_instance = controllerObject.GetComponent <ScreenController> ();
 			}
 		}
 
@@ -72,11 +72,11 @@ public class ScreenController : MonoBehaviour {
 		// The first AudioSource carries music and the second carries effects. The object survives
 		// scene loads, so this setup is skipped while it exists.
 		if (GameObject.Find ("SoundManager") == null) {
-			GameObject temp = new GameObject ("SoundManager");
-			AudioSource musicObject = temp.AddComponent <AudioSource> ();
-			AudioSource soundObject = temp.AddComponent <AudioSource> ();
+			GameObject soundManagerObject = new GameObject ("SoundManager");
+			AudioSource musicObject = soundManagerObject.AddComponent <AudioSource> ();
+			AudioSource soundObject = soundManagerObject.AddComponent <AudioSource> ();
 			
-			GameObject.DontDestroyOnLoad (temp);
+			GameObject.DontDestroyOnLoad (soundManagerObject);
 			SoundManager.getInstance ().SetMusicSource (musicObject);
 			SoundManager.getInstance ().SetSoundSource (soundObject);
 			SoundManager.getInstance ().SetSound ("wrench", wrenchSound);
@@ -108,12 +108,12 @@ public class ScreenController : MonoBehaviour {
 			Application.CaptureScreenshot (Application.loadedLevelName + "-iphone5.png");
 		}
 
-		if (isSeverPending && !isSeverConnected) {
+		if (isServerPending && !isServerConnected) {
 			serverLoadTimer += Time.deltaTime;
-			// Drops a pending server wait after severTimeout, 2 seconds. StopCoroutine by name
+			// Drops a pending server wait after serverTimeout, 2 seconds. StopCoroutine by name
 			// only stops coroutines that were started by name.
-			if (serverLoadTimer > severTimeout) {
-				isSeverPending = false;
+			if (serverLoadTimer > serverTimeout) {
+				isServerPending = false;
 				serverLoadTimer = 0;
 				StopCoroutine ("WaitForRequest");
 			}

@@ -79,13 +79,13 @@ public class TruckerAchievements
             }
             break;
         case "obstacle":
-            float numberOfObstacls = PlayerPrefs.GetFloat ("truck_obstacle");
+            float numberOfObstacles = PlayerPrefs.GetFloat ("truck_obstacle");
             TruckerAchievement oAch = null;
             if (dbAchievements != null) {
                 foreach (var a in dbAchievements) {
                     // Unlike highscore and distance, an obstacle count equal to the threshold
                     // qualifies.
-                    if (a.type == TruckerAchievement.TYPE.OBSTACLE && !a.isDone && a.value <= numberOfObstacls) {
+                    if (a.type == TruckerAchievement.TYPE.OBSTACLE && !a.isDone && a.value <= numberOfObstacles) {
                         if (oAch == null) {
                             oAch = a;
                         } else {

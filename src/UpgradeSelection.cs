@@ -25,10 +25,10 @@ public class UpgradeSelection : MonoBehaviour
 			ui.Refresh();
 		}
 				
-		UIPlayTween t1 = gameObject.AddComponent<UIPlayTween>();
-		t1.tweenTarget = gameObject;
+		UIPlayTween tween = gameObject.AddComponent<UIPlayTween>();
+		tween.tweenTarget = gameObject;
 		
-		t1.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
-		t1.Play(true);
+		tween.ifDisabledOnPlay = AnimationOrTween.EnableCondition.EnableThenPlay;
+		tween.Play(true);
 	}
 }
