@@ -120,7 +120,7 @@ public class LevelItem : MonoBehaviour
 		
 		
 		if (passengersValue != null)
-			passengersValue.text = ((int)Mathf.Ceil(9+level.number)).ToString();
+			passengersValue.text = (9+level.number).ToString();
 		
 		
 		// Exactly three star slots are assumed; stars must hold at least three entries.

@@ -91,7 +91,7 @@ public class LevelSelection : MonoBehaviour
 			int i=0;
 			foreach (SingleLevel sl in current.levels)
 			{
-				children[i].GetComponent<LevelItem>().Init(sl);
+				children[i].Init(sl);
 				i++;
 			}
 		}

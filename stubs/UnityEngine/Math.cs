@@ -115,7 +115,6 @@ namespace UnityEngine
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static int RoundToInt (float f) { return (int)Round (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Clamp (float v, float a, float b) { return v < a ? a : v > b ? b : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
